@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Reflection ;
 using log4net;
-using TaldeTec.Forms.ProcessForm;
+using TaldeTec.Forms;
 
 namespace TaldeTec.Db.DBBackup
 {
