@@ -120,13 +120,15 @@ static class Helpers
 	}
 
 	// Runs start, which shows the main window modally; once it is up, act runs on it. Every other window that
-	// opens meanwhile (a message box, the folder dialog) is answered with the next of answers. Returns their texts.
+	// opens meanwhile (a message box, the folder dialog) is answered with the next of answers, or Cancel past them.
+	// Returns their texts. A failure in act closes the window and is thrown here.
 	public static List<string> Drive(Action start, Action<MainForm> act, params DialogResult[] answers)
 	{
 		List<string> seen = new List<string>();
 		Queue<DialogResult> queue = new Queue<DialogResult>(answers);
 		HashSet<Form> answered = new HashSet<Form>();
 		bool acted = false;
+		Exception failure = null;
 		Timer timer = new Timer();
 		timer.Interval = 100;
 		timer.Tick += delegate
@@ -139,12 +141,23 @@ static class Helpers
 				FieldInfo text = dialog.GetType().GetField("msgbox_text", Any);
 				seen.Add(text != null ? (string)text.GetValue(dialog) : dialog.Text);
 				answered.Add(dialog);
-				dialog.DialogResult = queue.Dequeue();
+				dialog.DialogResult = queue.Count > 0 ? queue.Dequeue() : DialogResult.Cancel;
 			}
 			else if (main != null && !acted)
 			{
 				acted = true;
-				main.BeginInvoke(act, main);
+				main.BeginInvoke((Action)delegate
+				{
+					try
+					{
+						act(main);
+					}
+					catch (Exception e)
+					{
+						failure = e;
+						main.Close();
+					}
+				});
 			}
 		};
 		timer.Start();
@@ -156,6 +169,8 @@ static class Helpers
 		{
 			timer.Dispose();
 		}
+		if (failure != null)
+			throw failure;
 		return seen;
 	}
 
