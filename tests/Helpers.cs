@@ -18,6 +18,7 @@ static class Helpers
 	// DBBackup.exe, its config and libraries are copied beside the tests; run as a process it keeps its settings there.
 	public static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
 	public static readonly string Log = Path.Combine(Bin, "DBBackup.log");
+	public static readonly string BinSettings = Path.Combine(Bin, "DBBackup.xml");
 	// In the test process MainClass keeps its settings beside the test host instead.
 	public static readonly string Settings = Path.Combine(Application.StartupPath, "DBBackup.xml");
 	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
@@ -98,7 +99,7 @@ static class Helpers
 	public static void Save(MainParam param)
 	{
 		Call(typeof(MainClass), "SetXmlParam", param);
-		File.Copy(Settings, Path.Combine(Bin, "DBBackup.xml"), true);
+		File.Copy(Settings, BinSettings, true);
 	}
 
 	// Runs DBBackup.exe; -1 from Main comes out as 255.

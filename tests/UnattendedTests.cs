@@ -10,14 +10,14 @@ public class UnattendedTests : IDisposable
 	public UnattendedTests()
 	{
 		ResetTables();
-		File.Delete(Path.Combine(Bin, "DBBackup.xml"));
+		File.Delete(BinSettings);
 		File.Delete(Log);
 	}
 
 	public void Dispose()
 	{
 		Directory.Delete(folder, true);
-		File.Delete(Path.Combine(Bin, "DBBackup.xml"));
+		File.Delete(BinSettings);
 	}
 
 	[Fact]
