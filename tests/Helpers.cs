@@ -78,7 +78,7 @@ static class Helpers
 		Sql("DROP TABLE IF EXISTS bk_a, bk_b",
 			"CREATE TABLE bk_a (id INT PRIMARY KEY, name VARCHAR(40) NULL, at DATETIME NULL, price DECIMAL(8,2) NULL)",
 			"CREATE TABLE bk_b (id INT PRIMARY KEY, name VARCHAR(40) NULL)",
-			"INSERT INTO bk_a VALUES (1, 'a,b;c<>d', '2026-01-02 03:04:05', 1.5), (2, 'NULL', NULL, NULL)",
+			"INSERT INTO bk_a VALUES (1, 'a,b;c<>d''e', '2026-01-02 03:04:05', 1.5), (2, 'NULL', NULL, NULL)",
 			"INSERT INTO bk_b VALUES (1, 'x')");
 	}
 

@@ -24,7 +24,7 @@ public class LibraryTests
 			conn.Open();
 			DBDump dump = new DBDump(conn);
 			Assert.Equal(2, dump.Export("bk_a", folder, "<>", "\n", "'"));
-			Assert.Equal("1<>'a,b;c<>d'<>'" + new DateTime(2026, 1, 2, 3, 4, 5) + "'<>1.50\n2<>'NULL'<>NULL<>NULL\n",
+			Assert.Equal("1<>'a,b;c<>d''e'<>'" + new DateTime(2026, 1, 2, 3, 4, 5) + "'<>1.50\n2<>'NULL'<>NULL<>NULL\n",
 				File.ReadAllText(Path.Combine(folder, "bk_a.dmp")));
 
 			Sql("UPDATE bk_a SET name = 'changed', price = 9");

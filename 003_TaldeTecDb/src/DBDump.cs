@@ -135,7 +135,10 @@ namespace TaldeTec.Db
 						if (sbT.ToString() == quot)
 						{
 							// quoted stays true until the field is stored, so a quoted value is
-							// neither trimmed nor read as NULL.
+							// neither trimmed nor read as NULL; a quote that reopens a quoted field
+							// is a doubled quote and stands for one quote in the text.
+							if (quoted)
+								sb.Append(quot);
 							quoted = true;
 							cm = new StringBuilder();
 							status = 1;
@@ -225,12 +228,13 @@ namespace TaldeTec.Db
 						// must match the remaining columns in table order.
 						if (!dt.Columns[ic].AutoIncrement)
 						{
-							// An empty value in a nullable column is written as the bare word
-							// NULL, which Import turns back into DBNull when it is not quoted.
-							if (dt.Columns[ic].AllowDBNull && dt.Rows[ir][ic].ToString().Length <= 0)
+							// A null in a nullable column is written as the bare word NULL, which
+							// Import turns back into DBNull when it is not quoted.
+							if (dt.Columns[ic].AllowDBNull && dt.Rows[ir][ic] is DBNull)
 								value = "NULL";
 							else if (dt.Columns[ic].DataType.Equals(typeof(string)) || dt.Columns[ic].DataType.Equals(typeof(DateTime)))
-								value = quot + dt.Rows[ir][ic].ToString() + quot;
+								// A quote inside the text is doubled, so Import keeps it as text.
+								value = quot + dt.Rows[ir][ic].ToString().Replace(quot, quot + quot) + quot;
 							else
 								value = dt.Rows[ir][ic].ToString();
 							if (first)
@@ -281,16 +285,18 @@ namespace TaldeTec.Db
 		}
 		private int Execute(OdbcTransaction tran, string query, ArrayList values)
 		{
-			OdbcCommand cmd = new OdbcCommand();
-			cmd.Connection = conn;
-			cmd.Transaction = tran;
-			cmd.CommandType = CommandType.Text;
-			cmd.CommandText = query;
-			// A timeout of 0 lets the command wait without limit.
-			cmd.CommandTimeout = 0;
-			foreach (object v in values)
-				cmd.Parameters.AddWithValue("?", v);
-			return cmd.ExecuteNonQuery();
+			using (OdbcCommand cmd = new OdbcCommand())
+			{
+				cmd.Connection = conn;
+				cmd.Transaction = tran;
+				cmd.CommandType = CommandType.Text;
+				cmd.CommandText = query;
+				// A timeout of 0 lets the command wait without limit.
+				cmd.CommandTimeout = 0;
+				foreach (object v in values)
+					cmd.Parameters.AddWithValue("?", v);
+				return cmd.ExecuteNonQuery();
+			}
 		}
 		private int Execute(OdbcTransaction tran, string query)
 		{
