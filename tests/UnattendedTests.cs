@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using TaldeTec.Db.DBBackup;
 using Xunit;
 using static Helpers;
 
@@ -21,7 +22,7 @@ public class UnattendedTests : IDisposable
 	}
 
 	[Fact]
-	public void ExportWritesEachCheckedTableAndFailsOnAMissingOne()
+	public void ExportWritesEachCheckedTableAndFailsOnAMissingOneOrARefusedLogin()
 	{
 		Save(Param(folder, "\"", "\t", "bk_a", "bk_b"));
 		Assert.Equal(0, Run("/e"));
@@ -32,6 +33,12 @@ public class UnattendedTests : IDisposable
 		Save(Param(folder, "\"", "\t", "bk_none"));
 		Assert.Equal(255, Run("-E"));
 		Assert.Contains("bk_none はエクスポートに失敗しました", File.ReadAllText(Log));
+
+		MainParam refused = Param(folder, "\"", "\t", "bk_a");
+		refused.Password = "wrong";
+		Save(refused);
+		Assert.Equal(255, Run("/e"));
+		Assert.Contains("Access denied", File.ReadAllText(Log));
 	}
 
 	[Fact]

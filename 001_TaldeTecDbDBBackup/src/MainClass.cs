@@ -75,7 +75,16 @@ namespace TaldeTec.Db.DBBackup
 					return -1;
 				}
 
-				logic = new MainLogic(logger, param);
+				try
+				{
+					logic = new MainLogic(logger, param);
+				}
+				catch(Exception ex)
+				{
+					// A connection that cannot be opened is logged, and the run fails.
+					logger.Warn(ex.Message);
+					return -1;
+				}
 				switch( flg )
 				{
 					case 1: if( logic.Import(form.Icon) == false ) return -1;

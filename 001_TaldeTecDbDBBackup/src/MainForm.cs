@@ -579,25 +579,27 @@ namespace TaldeTec.Db.DBBackup
 		#endregion
 		private void btnFolder_Click(object sender, System.EventArgs e)
 		{
-			FolderBrowserDialog dialog = new FolderBrowserDialog();
-			dialog.Description = this.lblFolder.Text + "を選択して下さい";
-			dialog.RootFolder = Environment.SpecialFolder.MyComputer;
-			dialog.SelectedPath = this.txtFolder.Text;
-			if (dialog.ShowDialog(this) == DialogResult.OK)
+			using (FolderBrowserDialog dialog = new FolderBrowserDialog())
 			{
-				this.txtFolder.Text = dialog.SelectedPath;
-				// After a folder is chosen, focus moves on to the next field in the form order.
-				this.ActiveControl = this.cmbQuotation;
+				dialog.Description = this.lblFolder.Text + "を選択して下さい";
+				dialog.RootFolder = Environment.SpecialFolder.MyComputer;
+				dialog.SelectedPath = this.txtFolder.Text;
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					this.txtFolder.Text = dialog.SelectedPath;
+					// After a folder is chosen, focus moves on to the next field in the form order.
+					this.ActiveControl = this.cmbQuotation;
+				}
 			}
 		}
 		private void lnkGetTableList_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
 			MainParam param = SetInput();
-			MainLogic logic = new MainLogic(this.logger, param);
 			try
 			{
 				this.Enabled = false;
 				this.clsTableName.Items.Clear();
+				MainLogic logic = new MainLogic(this.logger, param);
 				// GetTableList runs a second time when filling the list, so the database is
 				// queried twice; the early return leaves the list empty because it was cleared
 				// just before.
@@ -610,8 +612,9 @@ namespace TaldeTec.Db.DBBackup
 				this.clsTableName.Items.AddRange(logic.GetTableList());
 				CheckAll(clsTableName);
 			}
-			catch
+			catch(Exception err)
 			{
+				MessageBox.Show(err.Message, "警告メッセージ", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 			finally
 			{
@@ -901,7 +904,7 @@ namespace TaldeTec.Db.DBBackup
 				}
 				param.DataSource = this.txtDataSource.Text.Trim();
 				param.UserID = this.txtUserID.Text.Trim();
-				param.Password = this.txtPassword.Text.Trim();
+				param.Password = this.txtPassword.Text;
 				string[] tableName;
 				// Both arrays are sized from the current counts before CopyTo, so the whole list
 				// and the checked subset are copied as they stand at this moment.

@@ -27,13 +27,19 @@ namespace TaldeTec.Db.DBBackup {
 			// アクセスを開く
 			conn = new OdbcConnection();
 			try {
-				// The data source name serves as both DSN and DBALIAS.
-				conn.ConnectionString = "DSN="+param.DataSource
-					+";UID="+param.UserID
-					+";DBALIAS="+param.DataSource
-					+";PWD="+param.Password;
+				// The data source name serves as both DSN and DBALIAS; the builder quotes a value
+				// that holds a semicolon.
+				OdbcConnectionStringBuilder builder = new OdbcConnectionStringBuilder();
+				builder["DSN"] = param.DataSource;
+				builder["UID"] = param.UserID;
+				builder["DBALIAS"] = param.DataSource;
+				builder["PWD"] = param.Password;
+				conn.ConnectionString = builder.ConnectionString;
 				conn.Open();
-			} catch {}
+			} catch {
+				// A connection that cannot be opened goes to the caller.
+				throw;
+			}
 		}
 		/// <summary>
 		/// デストラクタ
