@@ -39,7 +39,7 @@ namespace TaldeTec.Db.DBBackup
 		private System.Windows.Forms.LinkLabel lnkGetTableList;
 		private System.Windows.Forms.Label lblVersion;
 		private log4net.ILog logger = null;
-		public MainForm() : base()
+		public MainForm()
 		{
 			//
 			// この呼び出しはデザイナで必要です。
@@ -905,14 +905,12 @@ namespace TaldeTec.Db.DBBackup
 				param.DataSource = this.txtDataSource.Text.Trim();
 				param.UserID = this.txtUserID.Text.Trim();
 				param.Password = this.txtPassword.Text;
-				string[] tableName;
 				// Both arrays are sized from the current counts before CopyTo, so the whole list
 				// and the checked subset are copied as they stand at this moment.
-				param.TableName = tableName = new string[this.clsTableName.Items.Count];
-				string[] checkedTable;
-				param.CheckedTable = checkedTable = new string[this.clsTableName.CheckedItems.Count];
-				this.clsTableName.Items.CopyTo(tableName, 0);
-				this.clsTableName.CheckedItems.CopyTo(checkedTable, 0);
+				param.TableName = new string[this.clsTableName.Items.Count];
+				param.CheckedTable = new string[this.clsTableName.CheckedItems.Count];
+				this.clsTableName.Items.CopyTo(param.TableName, 0);
+				this.clsTableName.CheckedItems.CopyTo(param.CheckedTable, 0);
 			}
 			catch
 			{

@@ -6,7 +6,6 @@ namespace TaldeTec.Forms
 	{
 		public ProcessForm(Icon icon, string title, int minimum, int maximum)
 		{
-			components = null;
 			InitializeComponent();
 			Icon = icon;
 			Text = title;
@@ -18,8 +17,12 @@ namespace TaldeTec.Forms
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
-			if (components != null)
-			components.Dispose();
+			{
+				if (components != null)
+				{
+					components.Dispose();
+				}
+			}
 			base.Dispose(disposing);
 		}
 		private void InitializeComponent()
